@@ -1,0 +1,47 @@
+using System;
+using System.Management.Automation;
+using System.Management.Automation.Runspaces;
+using System.Collections.ObjectModel;
+
+namespace PowerOfTheShell
+{
+    public class RunPowerShellScript
+    {
+        public Collection<PSObject> RunPowershellScript(string scriptFile, string scriptParameters)
+        {
+            try
+            {
+                RunspaceConfiguration rsConfig = RunspaceConfiguration.Create();
+                Runspace myRunSpace = RunspaceFactory.CreateRunspace(rsConfig);
+                myRunSpace.Open();
+               
+                RunspaceInvoke scriptInvoker = new RunspaceInvoke(myRunSpace);
+
+                Pipeline pipeline = myRunSpace.CreatePipeline();
+                Command myCommand = new Command(scriptFile);
+
+                Collection<CommandParameter> commandParameters = new Collection<CommandParameter>()
+                {
+                };
+
+                foreach(string s in scriptParameters.Split(' '))
+                {
+                     CommandParameter scriptParams = new CommandParameter(null, s);
+                     commandParameters.Add(scriptParams);
+
+                    myCommand.Parameters.Add(scriptParams);
+               }
+
+                pipeline.Commands.Add(myCommand);
+
+                Collection<PSObject> results = pipeline.Invoke();
+
+                return results;
+            }
+            catch (Exception e)
+            {
+                return new Collection<PSObject>() { new PSObject(e.Message)};
+            }
+        }
+    }
+}
