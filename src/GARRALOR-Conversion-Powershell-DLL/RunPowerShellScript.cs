@@ -18,19 +18,7 @@ namespace PowerOfTheShell
                 RunspaceInvoke scriptInvoker = new RunspaceInvoke(myRunSpace);
 
                 Pipeline pipeline = myRunSpace.CreatePipeline();
-                Command myCommand = new Command(scriptFile);
-
-                Collection<CommandParameter> commandParameters = new Collection<CommandParameter>()
-                {
-                };
-
-                foreach(string s in scriptParameters.Split(' '))
-                {
-                     CommandParameter scriptParams = new CommandParameter(null, s);
-                     commandParameters.Add(scriptParams);
-
-                    myCommand.Parameters.Add(scriptParams);
-               }
+                Command myCommand = new Command("& '" + scriptFile.Replace("'", "''") + "' " + scriptParameters, true);
 
                 pipeline.Commands.Add(myCommand);
 

@@ -144,10 +144,10 @@ namespace PowerOfTheShell
                     firstGroup = new Group();
 
                     var location =
-                        Path.GetDirectoryName(Assembly.GetAssembly(typeof(Program)).CodeBase);
+                        Path.GetDirectoryName(new Uri(Assembly.GetAssembly(typeof(Program)).CodeBase).LocalPath);
 
                     var doc = new XmlDocument();
-                    doc.Load(location + "\\config.xml");
+                    doc.Load(Path.Combine(location, "config.xml"));
 
                     var nodeList = doc.SelectNodes("main/group");
                     foreach (XmlNode node in nodeList)
