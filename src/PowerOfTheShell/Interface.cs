@@ -229,7 +229,7 @@ namespace PowerOfTheShell
                                         {
                                             var commandSpecificPartialInput = commandNode.Attributes["allowPartialInput"].InnerText;
 
-                                            if (commandSpecificPartialInput.ToLower() == "true" || globalAllowPartialInput == "true")
+                                            if (commandSpecificPartialInput.ToLower() == "true" || globalAllowPartialInput == "True")
                                             {
                                                 staticInputs = true;
                                             }
