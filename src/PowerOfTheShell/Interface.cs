@@ -217,7 +217,7 @@ namespace PowerOfTheShell
                                             continue;
                                         }
 
-                                        var staticInputs = false;
+                                        var staticInputs = globalAllowPartialInput == "True";
                                         var commandItemTitle = commandNode.Attributes["title"].InnerText;
                                         var commandItemId =
                                             Convert.ToInt32(commandNode.Attributes["commandId"].InnerText);

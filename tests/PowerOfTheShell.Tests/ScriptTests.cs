@@ -37,6 +37,12 @@ namespace PowerOfTheShell.Tests
             Assert.Contains("first=[static]", results);
             Assert.Contains("second=[]", results);
 
+            // The PartialInput setting allows partial input for a command without its own attribute
+            plugin = Agent.Load(Agent.Menu.Replace(@" allowPartialInput=""false""", ""), "PartialInput=True");
+            plugin.GetAdditionalComputerDetails();
+            plugin.TextInputValueChanged("first", "typed");
+            Assert.Contains("first=[typed]", Run(plugin, 3));
+
             results = Run(plugin, 4);
             Assert.Contains("[Important] Results showing 5 out of 6", results);
             Assert.Equal(5, results.Split('\n').Count(line => line.Contains("[Information]")));
