@@ -12,19 +12,22 @@ namespace PowerOfTheShell
             try
             {
                 RunspaceConfiguration rsConfig = RunspaceConfiguration.Create();
-                Runspace myRunSpace = RunspaceFactory.CreateRunspace(rsConfig);
-                myRunSpace.Open();
+                using (Runspace myRunSpace = RunspaceFactory.CreateRunspace(rsConfig))
+                {
+                    myRunSpace.Open();
                
-                RunspaceInvoke scriptInvoker = new RunspaceInvoke(myRunSpace);
+                    using (RunspaceInvoke scriptInvoker = new RunspaceInvoke(myRunSpace))
+                    using (Pipeline pipeline = myRunSpace.CreatePipeline())
+                    {
+                        Command myCommand = new Command("& '" + scriptFile.Replace("'", "''") + "' " + scriptParameters, true);
 
-                Pipeline pipeline = myRunSpace.CreatePipeline();
-                Command myCommand = new Command("& '" + scriptFile.Replace("'", "''") + "' " + scriptParameters, true);
+                        pipeline.Commands.Add(myCommand);
 
-                pipeline.Commands.Add(myCommand);
+                        Collection<PSObject> results = pipeline.Invoke();
 
-                Collection<PSObject> results = pipeline.Invoke();
-
-                return results;
+                        return results;
+                    }
+                }
             }
             catch (Exception e)
             {

@@ -35,9 +35,13 @@ namespace System.Management.Automation
         }
     }
 
-    public class RunspaceInvoke
+    public class RunspaceInvoke : IDisposable
     {
         public RunspaceInvoke(Runspaces.Runspace runspace)
+        {
+        }
+
+        public void Dispose()
         {
         }
     }
@@ -61,9 +65,16 @@ namespace System.Management.Automation.Runspaces
         }
     }
 
-    public class Runspace
+    /// <summary>
+    /// Holds nothing: each pipeline starts and ends its own process
+    /// </summary>
+    public class Runspace : IDisposable
     {
         public void Open()
+        {
+        }
+
+        public void Dispose()
         {
         }
 
@@ -84,7 +95,7 @@ namespace System.Management.Automation.Runspaces
         }
     }
 
-    public class Pipeline
+    public class Pipeline : IDisposable
     {
         public Collection<Command> Commands { get; } = new Collection<Command>();
 
@@ -136,6 +147,10 @@ namespace System.Management.Automation.Runspaces
                     throw new RuntimeException(error.Result.Trim());
                 return results;
             }
+        }
+
+        public void Dispose()
+        {
         }
 
         private static string Decode(string base64)
