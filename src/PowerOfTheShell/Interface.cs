@@ -353,30 +353,30 @@ namespace PowerOfTheShell
                 {
                     // This is a main page
                     // Check for subpages
-                    var avalledPages = new Group("Available Pages");
+                    var availablePages = new Group("Available Pages");
                     foreach (var subPageItem in subpageDic)
                     {
                         if (subPageItem.Value.Item1 == pageId)
                         {
                             // SubPage is found                        
-                            avalledPages.Items.Add(new PageItem(subPageItem.Key, subPageItem.Value.Item2,
+                            availablePages.Items.Add(new PageItem(subPageItem.Key, subPageItem.Value.Item2,
                                 subPageItem.Value.Item3));
                         }
                     }
-                    groups.Add(avalledPages);
+                    groups.Add(availablePages);
                 }
                 else if (subpageDic.ContainsKey(pageId))
                 {
                     // This is a subpage, lets check the commandItems
                     // Add another group for the available pages
-                    var avalledPages = new Group("Available Pages/Scripts");
+                    var availablePages = new Group("Available Pages/Scripts");
                     foreach (var subPageItem in subpageDic)
                     {
                         // we dont need to check for sub sub pages due to not beeing able to nest pagedata anyway so just get it done
                         if (subPageItem.Value.Item1 == pageId)
                         {                            
                             // SubPage is found                        
-                            avalledPages.Items.Add(new PageItem(subPageItem.Key, subPageItem.Value.Item2,
+                            availablePages.Items.Add(new PageItem(subPageItem.Key, subPageItem.Value.Item2,
                                 subPageItem.Value.Item3));
                         }
                     }
@@ -590,18 +590,18 @@ namespace PowerOfTheShell
                             {
                                 if (!runningCommands.Contains(commandItem.Key))
                                 {
-                                    avalledPages.Items.Add(new CommandItem(commandItem.Key, commandItem.Value.Item2, "Status: Idle"));
+                                    availablePages.Items.Add(new CommandItem(commandItem.Key, commandItem.Value.Item2, "Status: Idle"));
                                 }
                                 else
                                 {
-                                    avalledPages.Items.Add(new CommandItem(commandItem.Key, commandItem.Value.Item2, "Status: Running"));
+                                    availablePages.Items.Add(new CommandItem(commandItem.Key, commandItem.Value.Item2, "Status: Running"));
                                 }
                             }
 
                             groups.Add(commandGroup);
                         }
                     }
-                    groups.Add(avalledPages);
+                    groups.Add(availablePages);
 
                     lock (resultDic)
                     {
