@@ -23,9 +23,7 @@ namespace PowerOfTheShell
 
                         pipeline.Commands.Add(myCommand);
 
-                        Collection<PSObject> results = pipeline.Invoke();
-
-                        return results;
+                        return pipeline.Invoke();
                     }
                 }
             }
